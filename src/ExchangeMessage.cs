@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using System.Xml.Schema;
 using Welririx;
 using Welririx.Core; // For ResultSeverity
-using Welririx.Core.Attributes.Metrics;
 using Welririx.Core.Business;
 using Welririx.Core.Configuration;
 using Welririx.Core.Data;

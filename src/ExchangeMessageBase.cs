@@ -4,6 +4,7 @@ using Welririx.Core;
 using Welririx.Core.Attributes;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
+using Business = Welririx.Core.Business;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 namespace Welririx.Resources{

@@ -6,13 +6,13 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Schema;
 using Welririx.Core; // For ResultSeverity
-using Welririx.Core.Attributes.Metrics;
 using Welririx.Core.Business;
 using Welririx.Core.Configuration;
 using Welririx.Core.Data;
 using Welririx.Core.Data.Paging;
 using Welririx.Core.Text;
 using Welririx.Framework;
+using ComponentCollection = Welririx.Core.Business.ComponentCollection;
 
 #endregion
 
