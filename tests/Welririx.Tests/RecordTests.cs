@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Data;
@@ -111,6 +112,20 @@ namespace Welririx.Tests
 			result = inactive.Add();
 			Assert.Equal(2029, result[0].Code);
 			Assert.Equal(0, CountRows("Inactive employee"));
+
+			IExchangeMessage thrown = NewMessage();
+			thrown.Subject = "Thrown after insert";
+			((INotifyPropertyChanged)thrown).PropertyChanged += (sender, e) =>
+			{
+				if (e.PropertyName == "EXCHANGEMESSAGEKEY")
+				{
+					throw new InvalidOperationException("after insert");
+				}
+			};
+
+			result = thrown.Add();
+			Assert.Equal(2031, result[0].Code);
+			Assert.Equal(0, CountRows("Thrown after insert"));
 		}
 
 		[Fact]

@@ -75,7 +75,7 @@ namespace Welririx.Tests
 		/// <summary>
 		/// A port no one listens on.
 		/// </summary>
-		private static int FreePort()
+		protected static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
