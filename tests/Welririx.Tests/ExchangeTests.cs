@@ -135,7 +135,7 @@ namespace Welririx.Tests
 				Assert.Equal(new[] { "a@x.test", "b@x.test" }, item.Attendees);
 				Assert.Equal("Two attendees", item.Subject);
 				Assert.Equal("Room 1", item.Location);
-				Assert.Equal(Monday.ToUniversalTime(), item.Start);
+				Assert.Equal(DateTime.SpecifyKind(Monday, DateTimeKind.Utc), item.Start);
 				Assert.Equal(TimeSpan.FromMinutes(30), item.End - item.Start);
 			}
 			Assert.Equal(Items("b@x.test")[0].Id, message.ExternalKey);
@@ -214,7 +214,7 @@ namespace Welririx.Tests
 			CalendarItemType found = Assert.Single(Find(binding, Monday.AddHours(-1), Monday.AddHours(1)));
 			Assert.Equal("Find and delete", found.Subject);
 			Assert.Equal("Room 1", found.Location);
-			Assert.Equal(Monday, found.Start.ToLocalTime());
+			Assert.Equal(DateTime.SpecifyKind(Monday, DateTimeKind.Utc), found.Start.ToUniversalTime());
 			Assert.Equal(60, (int)(found.End - found.Start).TotalMinutes);
 			Assert.Empty(Find(binding, Monday.AddHours(2), Monday.AddHours(3)));
 			Assert.Empty(Find((ExchangeServiceBinding)Step(message, "GetBindingForEmail", "b@x.test"), Monday.AddHours(-1), Monday.AddHours(1)));
