@@ -237,23 +237,26 @@ namespace Welririx.Resources
 						Active = true;
 
 						// ToAddress still holds the full semicolon list at this point, because
-						// AddCalendarEvents has to read every address before this loop runs. Index
+						// AddCalendarEvents has to read every address before this loop runs, and
+						// ExternalKey holds the item ids it created, in the same order. Index
 						// 0 is written back onto this record and saved by Add(). Every later
 						// address gets its own copied record through AddExchangeMessageHistory.
 						// For example, "a@x;b@x;c@x" gives this record ToAddress "a@x" plus two
 						// history records for b@x and c@x. Records are only written here, after
 						// the calendar items exist.
 						string[] receipients = ToAddress.Split(';');
+						string[] externalKeys = ExternalKey.Split(';');
 						for (int i = 0; i < receipients.Length; i++)
 						{
 							if (i == 0)
 							{
 								ToAddress = receipients[i];
+								ExternalKey = externalKeys[i];
 								result = Add();
 							}
 							else
 							{
-								result = AddExchangeMessageHistory(receipients[i]);
+								result = AddExchangeMessageHistory(receipients[i], externalKeys[i]);
 							}
 
 							// The first failed save stops the loop. Records saved before the
@@ -478,16 +481,18 @@ namespace Welririx.Resources
 		/// Add a ExchangeMessage component (description column) for the remaining email addresses (after the first one, which we use existing property for - ToAddress)
 		/// </summary>
 		/// <param name="email">The email address</param>
+		/// <param name="externalKey">The id of the calendar item created for the email address</param>
 		/// <returns>A result for the operation</returns>
-		private Result AddExchangeMessageHistory(string email)
+		private Result AddExchangeMessageHistory(string email, string externalKey)
 		{
 			Result result = Result.Success;
 
 			IExchangeMessage message = (IExchangeMessage)ServerApplication.NewComponent("Welririx.Resources.ExchangeMessage", UserInfo);
-			// The copy takes all field values from this record, including ExternalKey and
-			// StartDate. Only the address is replaced afterwards.
+			// The copy takes all field values from this record, including StartDate. Only the
+			// address and the calendar item id are replaced afterwards.
 			result = message.CopyFrom(this, false);
 			message.ToAddress = email;
+			message.ExternalKey = externalKey;
 
 			if (result.IsSuccess)
 			{
@@ -529,6 +534,7 @@ namespace Welririx.Resources
 					return Result.NoDataFound;
 				}
 				String[] receipients = ToAddress.Split(';');
+				System.Collections.Generic.List<String> externalKeys = new System.Collections.Generic.List<String>();
 				foreach (String receipient in receipients)
 				{
 					Welririx.Resources.ExternalMessages.ExchangeProxies.ExchangeServiceBinding binding = GetBindingForEmail(receipient);
@@ -600,10 +606,10 @@ namespace Welririx.Resources
 					if (result.IsSuccess)
 					{
 						Welririx.Resources.ExternalMessages.ExchangeProxies.ItemInfoResponseMessageType msgType = (Welririx.Resources.ExternalMessages.ExchangeProxies.ItemInfoResponseMessageType)resp.ResponseMessages.Items[0];
-						// ExternalKey is overwritten on every pass of the recipient loop, so after
-						// the loop it holds the item id created for the last address. The history
-						// copies made later inherit this same value through CopyFrom.
-						ExternalKey = msgType.Items.Items[0].ItemId.Id;
+						// ExternalKey holds the item id created for each address, in the order of
+						// ToAddress, so that each record saved later keeps its own mailbox's id.
+						externalKeys.Add(msgType.Items.Items[0].ItemId.Id);
+						ExternalKey = String.Join(";", externalKeys);
 					}
 				}
 

@@ -138,7 +138,7 @@ namespace Welririx.Tests
 				Assert.Equal(DateTime.SpecifyKind(Monday, DateTimeKind.Utc), item.Start);
 				Assert.Equal(TimeSpan.FromMinutes(30), item.End - item.Start);
 			}
-			Assert.Equal(Items("b@x.test")[0].Id, message.ExternalKey);
+			Assert.Equal(Items("a@x.test")[0].Id + ";" + Items("b@x.test")[0].Id, message.ExternalKey);
 
 			ExchangeServer.MailMessage mail = Assert.Single(Exchange.Mail);
 			Assert.Equal(new[] { "a@x.test", "b@x.test" }, mail.To);
@@ -178,16 +178,17 @@ namespace Welririx.Tests
 			message.ToAddress = "a@x.test";
 			Assert.True(message.Add().IsSuccess);
 
-			Assert.True(((Result)Step(message, "AddExchangeMessageHistory", "b@x.test")).IsSuccess);
+			Assert.True(((Result)Step(message, "AddExchangeMessageHistory", "b@x.test", "ITEM-2")).IsSuccess);
 
 			IExchangeMessage copy = (IExchangeMessage)ServerApplication.NewComponent("Welririx.Resources.ExchangeMessage", User);
 			copy.ExchangeMessageKey = message.ExchangeMessageKey + 1;
 			Assert.Equal("b@x.test", copy.ToAddress);
 			Assert.Equal("History", copy.Subject);
-			Assert.Equal("ITEM-1", copy.ExternalKey);
+			Assert.Equal("ITEM-2", copy.ExternalKey);
 			Assert.Equal(Monday, copy.StartDate);
 			Assert.Equal(2, CountRows("History"));
 			Assert.Equal("a@x.test", message.ToAddress);
+			Assert.Equal("ITEM-1", message.ExternalKey);
 		}
 
 		[Fact]
