@@ -292,11 +292,9 @@ namespace Welririx.Resources
             {
                 if (IsExchangeEnabled())
                 {
-                    string sendTo = ToAddress;
-
                     // When ToAddress is blank, the Exchange item is left alone, but the record is
                     // still marked inactive below.
-                    if (sendTo.Trim().Length > 0)
+                    if (ToAddress.Trim().Length > 0)
                     {
                         Welririx.Resources.ExternalMessages.ExchangeProxies.ExchangeServiceBinding binding = GetBindingForEmail(ToAddress);
 
@@ -584,7 +582,6 @@ namespace Welririx.Resources
 					createItemRequest.SendMeetingInvitationsSpecified = true;
 
 					Welririx.Resources.ExternalMessages.ExchangeProxies.DistinguishedFolderIdType distinguishedFolderIdType = new Welririx.Resources.ExternalMessages.ExchangeProxies.DistinguishedFolderIdType();
-					distinguishedFolderIdType = new Welririx.Resources.ExternalMessages.ExchangeProxies.DistinguishedFolderIdType();
 					distinguishedFolderIdType.Id = Welririx.Resources.ExternalMessages.ExchangeProxies.DistinguishedFolderIdNameType.calendar;
 					createItemRequest.SavedItemFolderId = new Welririx.Resources.ExternalMessages.ExchangeProxies.TargetFolderIdType();
 					createItemRequest.SavedItemFolderId.Item = distinguishedFolderIdType;
