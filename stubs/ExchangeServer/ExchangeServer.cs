@@ -336,7 +336,7 @@ namespace Welririx.Stubs.ExchangeServer
 		}
 
 		/// <summary>
-		/// Reads an xs:dateTime as UTC; one without an offset is local time.
+		/// Reads an xs:dateTime as UTC; one without an offset is taken to be UTC already.
 		/// </summary>
 		/// <param name="text">The text</param>
 		/// <returns>The time in UTC</returns>
